@@ -1,0 +1,7 @@
+/// <summary>
+/// Each call to Get supplies one SkillCommand.
+/// </summary>
+public interface IBattleCommnad
+{
+    SkillCommand Get();
+}

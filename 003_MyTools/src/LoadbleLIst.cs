@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LoadbleLIst : MonoBehaviour
+{
+    [SerializeField] ScriptableObject[] SOs;
+}

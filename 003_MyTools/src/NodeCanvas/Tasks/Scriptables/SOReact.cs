@@ -1,0 +1,29 @@
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+using UniRx;
+using Cysharp.Threading.Tasks;
+
+namespace NodeCanvas.Tasks.Scriptables
+{
+    /// <summary>
+    /// Keeps ValueOut in step with the shared value until the agent is destroyed.
+    /// </summary>
+    [Category("SO")]
+    [Name("SOReact")]
+    public class SOReact<T> : ActionTask<UnityEngine.Transform>
+    {
+        public BBParameter<CustomScriptable<T>> _SO;
+        public BBParameter<T> ValueOut;
+
+        protected override string info => _SO.name + "->" + ValueOut.name;
+
+        protected override void OnExecute()
+        {
+            var token = agent.gameObject.GetCancellationTokenOnDestroy();
+
+            // Each run adds another subscription, so running it again stacks subscriptions.
+            _SO.value.RuntimeValue.Subscribe(x => ValueOut.value = x).AddTo(token);
+            EndAction();
+        }
+    }
+}
