@@ -18,7 +18,16 @@ public enum SceneName
     Select,
     Gallery,
     CityMap,
-    Interval
+    Interval,
+    ADVScene,
+    MapScene,
+    Init,
+    System,
+    UI,
+    Loading,
+    SystemScene,
+    Managers,
+    Dead
 }
 
 public static class SceneNameExtension

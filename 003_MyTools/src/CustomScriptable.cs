@@ -80,7 +80,7 @@ public class CustomScriptable<T> :ScriptableObject , ISerializationCallbackRecei
         // Registration happens on each enable; ScriptableSaveList decides how duplicates are
         // handled.
         if(isSavable)
-        SaveManager.ScriptableSaveList.AddList(this);
+        MyTools.SaveManager.ScriptableSaveList.AddList(this);
 
         if(isPersist)
         ScriptablePersistanceList.AddList(this);

@@ -5,7 +5,6 @@ using Cysharp.Threading.Tasks;
 using UnityEngine.SceneManagement;
 using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
-using Constants;
 using Cysharp.Threading.Tasks.Triggers;
 using System;
 

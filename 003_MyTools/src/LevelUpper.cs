@@ -33,6 +33,6 @@ public class LevelUpper : MonoBehaviour
     {
         _talkLimit.AddValue(counter);
         _popUpNumberEffect.AfterChanged(counter);
-        MasterAudio.PlaySound(MyTools.SoundEnum.SE.ToString(), 1f, null, 0f, PostionTagName.Get.ToString());
+        MasterAudio.PlaySound(BUSGroup.SE.ToString(), 1f, null, 0f, PostionTagName.Get.ToString());
     }
 }

@@ -70,7 +70,7 @@ public class SaveClickable : MonoBehaviour, ISavePanel, IPointerClickArea
     {
         // Saving over an existing slot always asks first; saving into an empty slot does not. The
         // confirm flag only affects loading.
-        if (_saveLoad == SaveLoad.SAVE)
+        if (_saveLoad == SaveLoad.Save)
         {
             if (_existData)
             {

@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using TMPro;
 using System;
-using DataDefine;
 using Cysharp.Threading.Tasks;
 using UniRx;
 

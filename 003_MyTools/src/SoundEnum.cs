@@ -19,3 +19,8 @@ public enum BUSGroup : int
 {
     BGV, SE, BGM, Voice, HSE
 }
+
+public enum PostionTagName : int
+{
+    Get
+}

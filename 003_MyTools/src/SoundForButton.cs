@@ -3,7 +3,7 @@ using MasterAudio = DarkTonic.MasterAudio.MasterAudio;
 using MyTools.AddressablesSceneChanger;
 using ReactiveUI;
 
-    public class SoundForButton : MonoBehaviour, ICustomButtonCompont
+    public class SoundForButton : MonoBehaviour, ICustomButtonCompont, IPointerClickArea
     {
         [SerializeField] SE OnEnter;
         /// <summary>
@@ -21,5 +21,5 @@ using ReactiveUI;
         /// </summary>
         public void OnHighlighted() { MasterAudio.PlaySound(BUSGroup.SE.ToString(), 1, null, 0, OnEnter.ToString()); }
         public void OnDisableEvent() { }
-        public void OnClickEvent() { MasterAudio.PlaySound(BUSGroup.SE.ToString(), 1, null, 0, Click.ToString()); }
+        public void OnClickArea() { MasterAudio.PlaySound(BUSGroup.SE.ToString(), 1, null, 0, Click.ToString()); }
     }

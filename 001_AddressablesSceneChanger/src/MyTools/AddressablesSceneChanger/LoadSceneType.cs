@@ -9,6 +9,8 @@ namespace MyTools.AddressablesSceneChanger
         /// Single replaces loaded scenes; Additive adds alongside them.
         /// </summary>
         Single,
-        Additive
+        Additive,
+        MODAL,
+        IgnoreLoadingMode
     }
 }

@@ -90,8 +90,8 @@ namespace MyTools.AddressablesSceneChanger
         /// Going back records the current scene as previous, so two back calls bounce between the
         /// same two scenes.
         /// </summary>
-        private void BackScene() => LoadAsync(_prevSceneName).Forget();
-        private void ResetScene() => LoadAsync(_currentSceneName).Forget();
+        private void BackScene() => this.LoadAsync(_prevSceneName).Forget();
+        private void ResetScene() => this.LoadAsync(_currentSceneName).Forget();
         private async UniTask<SceneInstance> LoadAdditiveAsync(SceneName name, Action onComplete = null)
         {
             // Additive loads leave current and previous names untouched and run no before or after

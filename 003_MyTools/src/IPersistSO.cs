@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an asset that is kept in ScriptablePersistanceList for the whole run.
+/// </summary>
+public interface IPersistSO
+{
+}

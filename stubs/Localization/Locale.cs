@@ -1,0 +1,36 @@
+// Stand-in for Unity Localization's Locale (a ScriptableObject naming a language by its code) and LocaleIdentifier.
+using System;
+using UnityEngine;
+
+namespace UnityEngine.Localization
+{
+    [Serializable]
+    public struct LocaleIdentifier
+    {
+        [SerializeField] string m_Code;
+        public LocaleIdentifier(string code) { m_Code = code; }
+        public string Code => m_Code;
+        public static implicit operator LocaleIdentifier(string code) => new LocaleIdentifier(code);
+        public override string ToString() => m_Code;
+    }
+
+    public class Locale : ScriptableObject
+    {
+        [SerializeField] LocaleIdentifier m_Identifier;
+        [SerializeField] string m_LocaleName;
+
+        public LocaleIdentifier Identifier { get => m_Identifier; set => m_Identifier = value; }
+        public string LocaleName { get => m_LocaleName; set => m_LocaleName = value; }
+
+        public static Locale CreateLocale(string code)
+        {
+            var locale = CreateInstance<Locale>();
+            locale.m_Identifier = new LocaleIdentifier(code);
+            locale.m_LocaleName = code;
+            locale.name = code;
+            return locale;
+        }
+
+        public override string ToString() => $"{m_LocaleName} ({m_Identifier.Code})";
+    }
+}

@@ -1,0 +1,74 @@
+// Test helpers: every test starts from a fresh stand-in host (one scene, no objects) with
+// Application.dataPath in a temporary folder, and with the project's static state cleared.
+using System;
+using System.IO;
+using System.Reflection;
+using MyTools.AddressablesSceneChanger;
+using MyTools.SaveManager;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class HostTest : IDisposable
+{
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+    protected readonly string Folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected HostTest()
+    {
+        Host.Reset();
+        Directory.CreateDirectory(Path.Combine(Folder, "Data"));
+        Application.dataPath = Path.Combine(Folder, "Data");
+        Set(typeof(SceneChanger), "_instacne", null);
+        GameStatic.IsEditor = false;
+        ScriptableSaveList.HashSet.Clear();
+        ScriptablePersistanceList.HashSet.Clear();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
+    }
+
+    /// <summary>Sets a (private) field as a scene file or the inspector would; a Type sets a static field.</summary>
+    public static T Set<T>(T target, string field, object value)
+    {
+        var type = target as Type ?? target.GetType();
+        for (var t = type; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, All);
+            if (f != null) { f.SetValue(f.IsStatic ? null : target, value); return target; }
+        }
+        throw new MissingFieldException(type.Name, field);
+    }
+
+    public static TValue Get<TValue>(object target, string field)
+    {
+        var type = target as Type ?? target.GetType();
+        for (var t = type; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, All);
+            if (f != null) return (TValue)f.GetValue(f.IsStatic ? null : target);
+        }
+        throw new MissingFieldException(type.Name, field);
+    }
+
+    /// <summary>Calls a (private) method as Unity or another part would.</summary>
+    public static object Call(object target, string method, params object[] args)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var m = t.GetMethod(method, All | BindingFlags.DeclaredOnly);
+            if (m != null) return m.Invoke(target, args);
+        }
+        throw new MissingMethodException(target.GetType().Name, method);
+    }
+
+    protected static T So<T>(string name = null) where T : ScriptableObject
+    {
+        var so = ScriptableObject.CreateInstance<T>();
+        if (name != null) so.name = name;
+        return so;
+    }
+}
