@@ -79,12 +79,9 @@ namespace UnityEngine.AddressableAssets
                 for (var i = 0; i < SceneManager.sceneCount; i++) old.Add(SceneManager.GetSceneAt(i));
                 var scene = SceneManager.CreateScene(name);
                 SceneManager.SetActiveScene(scene);
+                // Unloading destroys the old scenes' objects at once; DontDestroyOnLoad objects are in no counted scene.
                 if (loadMode == LoadSceneMode.Single)
-                    foreach (var s in old)
-                    {
-                        foreach (var root in s.GetRootGameObjects()) Object.Destroy(root);
-                        SceneManager.UnloadSceneAsync(s);
-                    }
+                    foreach (var s in old) SceneManager.UnloadSceneAsync(s);
                 if (_scenes.TryGetValue(name, out var builder)) builder?.Invoke();
                 if (loadMode == LoadSceneMode.Additive) SceneManager.SetActiveScene(previous);
                 return new SceneInstance { Scene = scene };

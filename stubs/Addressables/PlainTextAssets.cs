@@ -45,8 +45,8 @@ namespace UnityEngine
             asset.name = Path.GetFileNameWithoutExtension(path);
             SetFields(asset, json["fields"] as JsonObject, null);
             (asset as ISerializationCallbackReceiver)?.OnAfterDeserialize();
-            CallMessage(asset, "Awake");
-            CallMessage(asset, "OnEnable");
+            Messages.Send(asset, "Awake");
+            Messages.Send(asset, "OnEnable");
             return asset;
         }
 
@@ -80,9 +80,6 @@ namespace UnityEngine
         static GameObject MakeTree(JsonObject json, GameObject parent, string path, Dictionary<string, GameObject> paths, List<(GameObject, JsonObject)> nodes)
         {
             var go = new GameObject((string)json["name"] ?? "GameObject");
-            // UI objects carry a RectTransform in place of the Transform; it is added before parenting.
-            if ((json["components"] as JsonArray)?.Any(c => (string)c["type"] == "UnityEngine.RectTransform") == true)
-                go.AddComponent<RectTransform>();
             if (parent != null) go.transform.SetParent(parent.transform, false);
             paths[path] = go;
             nodes.Add((go, json));
@@ -93,26 +90,13 @@ namespace UnityEngine
 
         static void SetFields(object target, JsonObject fields, Dictionary<string, GameObject> paths)
         {
-            var set = new HashSet<string>();
             foreach (var (name, node) in fields ?? new JsonObject())
             {
                 var field = FindField(target.GetType(), name) ?? throw new InvalidDataException($"{target.GetType().FullName} has no field '{name}'");
                 field.SetValue(target, Convert(node, field.FieldType, paths));
-                set.Add(name);
             }
-            // As Unity's deserializer does: serialized strings, arrays, lists and [Serializable] classes are never null.
-            for (var t = target.GetType(); t != null && t != typeof(Object); t = t.BaseType)
-                foreach (var f in t.GetFields(Fields))
-                {
-                    if (set.Contains(f.Name) || f.IsInitOnly || f.IsNotSerialized || f.GetValue(target) != null) continue;
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    var ft = f.FieldType;
-                    if (ft == typeof(string)) f.SetValue(target, "");
-                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract || ft.IsInterface || typeof(Delegate).IsAssignableFrom(ft)) continue;
-                    else if ((ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) || ft.IsSerializable && ft.GetConstructor(Type.EmptyTypes) != null)
-                        f.SetValue(target, Activator.CreateInstance(ft));
-                }
+            // As Unity's deserializer does: null serialized arrays, lists and [Serializable] classes get instances.
+            Cloner.FillNulls(target);
         }
 
         static FieldInfo FindField(Type type, string name)
@@ -154,15 +138,6 @@ namespace UnityEngine
                 }
             }
             return node.Deserialize(type, Options);
-        }
-
-        static void CallMessage(object target, string message)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var m = t.GetMethod(message, Fields, null, Type.EmptyTypes, null);
-                if (m != null) { m.Invoke(target, null); return; }
-            }
         }
     }
 

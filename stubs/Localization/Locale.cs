@@ -11,7 +11,6 @@ namespace UnityEngine.Localization
         public LocaleIdentifier(string code) { m_Code = code; }
         public string Code => m_Code;
         public static implicit operator LocaleIdentifier(string code) => new LocaleIdentifier(code);
-        public override string ToString() => m_Code;
     }
 
     public class Locale : ScriptableObject
@@ -30,7 +29,5 @@ namespace UnityEngine.Localization
             locale.name = code;
             return locale;
         }
-
-        public override string ToString() => $"{m_LocaleName} ({m_Identifier.Code})";
     }
 }

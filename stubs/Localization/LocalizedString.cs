@@ -14,7 +14,6 @@ namespace UnityEngine.Localization.Tables
     {
         public string TableCollectionName;
         public static implicit operator TableReference(string name) => new TableReference { TableCollectionName = name };
-        public override string ToString() => TableCollectionName;
     }
 
     [Serializable]
@@ -22,7 +21,6 @@ namespace UnityEngine.Localization.Tables
     {
         public string Key;
         public static implicit operator TableEntryReference(string key) => new TableEntryReference { Key = key };
-        public override string ToString() => Key;
     }
 }
 
@@ -36,7 +34,6 @@ namespace UnityEngine.Localization
 
         public TableReference TableReference { get => m_TableReference; set { m_TableReference = value; Refresh(); } }
         public TableEntryReference TableEntryReference { get => m_TableEntryReference; set { m_TableEntryReference = value; Refresh(); } }
-        public bool IsEmpty => string.IsNullOrEmpty(m_TableReference.TableCollectionName) || string.IsNullOrEmpty(m_TableEntryReference.Key);
 
         protected object Lookup(out bool found) =>
             (found = LocalizationSettings.TryGet(m_TableReference.TableCollectionName, m_TableEntryReference.Key, LocalizationSettings.SelectedLocale, out var v)) ? v : null;

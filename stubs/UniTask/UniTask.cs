@@ -5,6 +5,7 @@
 // (OperationCanceledException is ignored), as UniTask's default unobserved-exception handler does.
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Cysharp.Threading.Tasks
@@ -24,8 +25,10 @@ namespace Cysharp.Threading.Tasks
             t == null ? UniTaskStatus.Succeeded : t.IsCanceled ? UniTaskStatus.Canceled
             : t.IsFaulted ? UniTaskStatus.Faulted : t.IsCompleted ? UniTaskStatus.Succeeded : UniTaskStatus.Pending;
 
+        // ContinueWith + ExecuteSynchronously runs at the completing call (an await continuation would be
+        // sent to the thread pool, as the loop's SynchronizationContext is not the default one).
         public static void OnCompleted(Task t, Action k) =>
-            t.ConfigureAwait(false).GetAwaiter().UnsafeOnCompleted(() => Post(k));
+            t.ContinueWith(_ => Post(k), CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
 
         public static void CheckDone(Task t)
         {
@@ -43,7 +46,7 @@ namespace Cysharp.Threading.Tasks
         public static void ForgetTask(Task t)
         {
             if (t == null) return;
-            t.ContinueWith(x => { if (x.IsFaulted) Report(x.Exception); }, TaskContinuationOptions.ExecuteSynchronously);
+            t.ContinueWith(x => { if (x.IsFaulted) Report(x.Exception); }, CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
         }
     }
 
@@ -56,9 +59,7 @@ namespace Cysharp.Threading.Tasks
 
         public static UniTask CompletedTask => default;
 
-        public static UniTask<T> FromResult<T>(T value) => new UniTask<T>(Task.FromResult(value));
-
-        internal static UniTask FromCanceled(System.Threading.CancellationToken token) => new UniTask(Task.FromCanceled(token));
+        internal static UniTask FromCanceled(CancellationToken token) => new UniTask(Task.FromCanceled(token));
 
         public UniTaskStatus Status => FrameLoop.StatusOf(task);
 

@@ -22,19 +22,14 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Add(Logs, message, "");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Add(Warnings, message, "Warning: ");
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Add(Errors, message, "Error: ");
-        public static void LogError(object message, Object context) => LogError(message);
 
         public static void LogException(Exception exception)
         {
             Exceptions.Add(exception);
             if (Echo) Console.WriteLine("Exception: " + exception);
         }
-
-        public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void Break() => BreakCount++;
 
         internal static void ResetState()

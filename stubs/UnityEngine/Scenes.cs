@@ -16,7 +16,7 @@ namespace UnityEngine.SceneManagement
         internal SceneData(string name) { this.name = name; }
     }
 
-    public struct Scene
+    public readonly record struct Scene
     {
         internal readonly SceneData Data;
         internal Scene(SceneData data) { Data = data; }
@@ -25,11 +25,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded => Data != null && Data.loaded;
         public bool IsValid() => Data != null;
         public GameObject[] GetRootGameObjects() => Data?.Roots.ToArray() ?? new GameObject[0];
-        public static bool operator ==(Scene a, Scene b) => a.Data == b.Data;
-        public static bool operator !=(Scene a, Scene b) => a.Data != b.Data;
-        public override bool Equals(object o) => o is Scene s && s.Data == Data;
-        public override int GetHashCode() => handle;
-        public override string ToString() => name;
     }
 
     public static class SceneManager

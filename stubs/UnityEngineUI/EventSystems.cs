@@ -13,7 +13,7 @@ namespace UnityEngine.EventSystems
     // EventSystem.current is the last enabled EventSystem, cleared when it is disabled.
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
 
         static EventSystem() { Host.OnReset += () => current = null; }
 
@@ -31,7 +31,6 @@ namespace UnityEngine.EventSystems
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
         public InputButton button = InputButton.Left;
-        public Vector2 position;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }

@@ -93,17 +93,15 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-
         // Clamp to [min, max], round halves to even in whole-number mode, store, and fire
         // onValueChanged only when the stored value changed.
-        protected virtual void Set(float input, bool sendCallback = true)
+        protected virtual void Set(float input)
         {
             float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
             if (m_WholeNumbers) newValue = Mathf.Round(newValue);
             if (m_Value == newValue) return;
             m_Value = newValue;
-            if (sendCallback) m_OnValueChanged.Invoke(newValue);
+            m_OnValueChanged.Invoke(newValue);
         }
     }
 }
