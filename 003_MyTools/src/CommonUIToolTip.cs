@@ -9,7 +9,7 @@ public class CommonUIToolTip : ShowToolTips
     {
         // The lookup column is "Name" and the row key is the enum name, so the enum member must
         // match a CSV row.
-        playDisctiption = _scriptableCsv1.GetEntity().GetCellData("Name", _animState.ToString());
+        playDisctiption = _scriptableCsv1.GetEntity().GetCellData(_animState.ToString(), "Name");
 
     }
 

@@ -38,7 +38,7 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
         {
             if (this.allPlaylists)
             {
-                MasterAudio.UnmuteAllPlaylists();
+                foreach (var p in PlaylistController.Instances) MasterAudio.UnpausePlaylist(p.name);
         }
             else
             {

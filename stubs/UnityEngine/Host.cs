@@ -65,9 +65,14 @@ namespace UnityEngine
             RunPosted();
         }
 
-        public static void Frame(float deltaTime = 1f / 60f)
+        internal static void UseContext()
         {
             if (SynchronizationContext.Current != context) SynchronizationContext.SetSynchronizationContext(context);
+        }
+
+        public static void Frame(float deltaTime = 1f / 60f)
+        {
+            UseContext();
             Time.Advance(deltaTime);
             Input.NextFrame();
             RunStarts();

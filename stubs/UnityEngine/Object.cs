@@ -13,6 +13,10 @@ namespace UnityEngine
         static int nextId;
         readonly int id = ++nextId;
 
+        // As on Unity's main thread, code that makes objects runs with the loop's context current,
+        // so its async void methods and awaits resume inside the loop.
+        public Object() => Host.UseContext();
+
         public virtual string name { get => _name; set => _name = value; }
         public override string ToString() => $"{name} ({GetType().FullName})";
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;

@@ -91,7 +91,7 @@ namespace UtageIntegration
                     MasterAudio.StopAllOfSound(BUSGroup.SE.ToString());
                     break;
                 case "Voice":
-                    MasterAudio.StopAllOfSound(BUSGroup.Voice.ToString());
+                    MasterAudio.StopBus(BUSGroup.Voice.ToString());
                     break;
                 case "Ambience":
                     MasterAudio.StopAllOfSound(BUSGroup.BGV.ToString());

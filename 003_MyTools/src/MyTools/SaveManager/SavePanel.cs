@@ -86,13 +86,13 @@ namespace MyTools.SaveManager
 
             // Time stays stopped while the panel is open. Only OnDestroy sets it back to 1.
             _rootCanvasGroup.alpha = 0;
-            _rootCanvasGroup.FadingInWithActivation(0.2f);
+            _rootCanvasGroup.FadingInWithActivation(0.2f, null, Ease.InQuad, true);
         }
 
         public void SelfDestroy()
         {
             // _rootObj is destroyed after the 0.2 s fade-out.
-            _rootCanvasGroup.FadingOutWithInActivation(0.2f)
+            _rootCanvasGroup.FadingOutWithInActivation(0.2f, null, Ease.OutQuad, true)
             .OnComplete(
             () =>
             {
