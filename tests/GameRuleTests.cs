@@ -83,6 +83,20 @@ public class GameRuleTests : HostTest
         Assert.Same(sprite, Get<Image>(select, "image").sprite);
     }
 
+    [Fact]
+    public void MapButtonSelectsTheMapThenLoadsTheMapScene()
+    {
+        var maps = So<MapSO>("Maps");
+        Clickable(out RegisterReactiveUICommand button);
+        Set(button, "command", Set(Set(new MapSet(), "_mapSO", maps), "_number", 3));
+        Host.Frame();
+
+        Click(button.gameObject);
+        Host.Frames(3);
+        Assert.Equal(3, maps.GetInt());
+        Assert.Equal("MapScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
     [Theory]
     [InlineData(false, true, true)]
     [InlineData(false, false, false)]

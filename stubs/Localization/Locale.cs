@@ -16,16 +16,13 @@ namespace UnityEngine.Localization
     public class Locale : ScriptableObject
     {
         [SerializeField] LocaleIdentifier m_Identifier;
-        [SerializeField] string m_LocaleName;
 
         public LocaleIdentifier Identifier { get => m_Identifier; set => m_Identifier = value; }
-        public string LocaleName { get => m_LocaleName; set => m_LocaleName = value; }
 
         public static Locale CreateLocale(string code)
         {
             var locale = CreateInstance<Locale>();
             locale.m_Identifier = new LocaleIdentifier(code);
-            locale.m_LocaleName = code;
             locale.name = code;
             return locale;
         }

@@ -20,7 +20,6 @@ namespace NodeCanvas.Framework
         public Component agent => agentObject as Component;
         public virtual Type agentType => null;
         protected virtual string info => GetType().Name;
-        public string summaryInfo => info;
 
         // Field initialisers of the subclass have run already; BBParameter fields left null get an
         // empty parameter, as the graph editor gives every task.

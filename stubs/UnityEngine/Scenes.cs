@@ -23,8 +23,6 @@ namespace UnityEngine.SceneManagement
         public string name => Data?.name;
         public int handle => Data?.handle ?? 0;
         public bool isLoaded => Data != null && Data.loaded;
-        public bool IsValid() => Data != null;
-        public GameObject[] GetRootGameObjects() => Data?.Roots.ToArray() ?? new GameObject[0];
     }
 
     public static class SceneManager

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledTimeD;
         public static int frameCount { get; private set; }
         public static float timeScale
         {

@@ -51,7 +51,6 @@ namespace Utage
         }
 
         public void Pause() { if (IsPlaying) IsPausing = true; }
-        public void Resume() { IsPausing = false; }
 
         // Continues inside the current run with another label's commands (selection jumps).
         public void JumpInside(string label)
