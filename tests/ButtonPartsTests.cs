@@ -284,22 +284,8 @@ public class ButtonPartsTests : HostTest
     {
         var words = blank ? new[] { " ", "", " " } : new[] { "Open all?", "Sure", "Back" };
         var labels = blank ? new[] { "Unlock All Scenes?", "Yes", "No" } : words;
-        var dictionary = Get<Dictionary<LocalizedDictionaly.Keyword, string>>(typeof(LocalizedDictionaly), "LocalizeDictionary");
-        dictionary.Clear();
         var keys = new[] { LocalizedDictionaly.Keyword.AskCheatOn, LocalizedDictionaly.Keyword.OKCheat, LocalizedDictionaly.Keyword.Cancel };
-        var itemType = typeof(LocalizedDictionaly).Assembly.GetType("MyTools.CustomLocalizer.LocalizedItem");
-        var items = Array.CreateInstance(itemType, 3);
-        for (int i = 0; i < 3; i++)
-        {
-            LocalizationSettings.AddEntry("UI", keys[i].ToString(), "en", words[i]);
-            var item = Activator.CreateInstance(itemType, true);
-            Set(item, "_keyword", keys[i]);
-            items.SetValue(Set(item, "_localizedString", new LocalizedString("UI", keys[i].ToString())), i);
-        }
-        var system = new GameObject("System");
-        system.SetActive(false);
-        Set(system.AddComponent<LocalizedDictionaly>(), "_localizedItemList", items);
-        system.SetActive(true);
+        SystemDictionary("UI", "en", keys.Select((k, i) => (k, words[i])).ToArray());
 
         int fired = 0;
         var onYes = new UnityEvent();
@@ -320,6 +306,5 @@ public class ButtonPartsTests : HostTest
         Host.RunFor(.3f);
         Assert.Equal(expectedFired, fired);
         Assert.True(window == null);
-        dictionary.Clear();
     }
 }

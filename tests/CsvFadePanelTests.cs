@@ -145,7 +145,6 @@ public class CsvFadePanelTests : HostTest
     public void TutorialMessageShowsTheLocalizedLineAndClears()
     {
         var words = Get<Dictionary<LocalizedDictionaly.Keyword, string>>(typeof(LocalizedDictionaly), "LocalizeDictionary");
-        words.Clear();
         words[LocalizedDictionaly.Keyword.Tutorial01] = "Click the map";
         var go = new GameObject("Tutorial");
         var group = go.AddComponent<CanvasGroup>();
@@ -163,7 +162,6 @@ public class CsvFadePanelTests : HostTest
         Host.RunFor(0.25f);
         Assert.Equal("Click the map", text.text);
         Assert.Equal(1f, group.alpha);
-        words.Clear();
     }
 
     [Fact]

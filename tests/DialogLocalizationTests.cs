@@ -18,14 +18,6 @@ using Keyword = MyTools.CustomLocalizer.LocalizedDictionaly.Keyword;
 
 public class DialogLocalizationTests : HostTest
 {
-    public DialogLocalizationTests()
-    {
-        Get<Dictionary<Keyword, string>>(typeof(LocalizedDictionaly), "LocalizeDictionary").Clear();
-    }
-
-    static void Click(GameObject go) => ExecuteEvents.Execute(go,
-        new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
-
     static object Internal(string type) => Activator.CreateInstance(typeof(LocalizedDictionaly).Assembly.GetType(type), true);
 
     static Array Of(string type, params object[] items)
@@ -47,13 +39,8 @@ public class DialogLocalizationTests : HostTest
 
     static void Dictionary(params (Keyword key, string en, string ja)[] entries)
     {
-        var items = entries.Select(e =>
-        {
-            LocalizationSettings.AddEntry("UI", e.key.ToString(), "en", e.en);
-            LocalizationSettings.AddEntry("UI", e.key.ToString(), "ja", e.ja);
-            return Set(Set(Internal("MyTools.CustomLocalizer.LocalizedItem"), "_keyword", e.key), "_localizedString", new LocalizedString("UI", e.key.ToString()));
-        }).ToArray();
-        AddInactive("System", "MyTools.CustomLocalizer.LocalizedDictionaly", ("_localizedItemList", Of("MyTools.CustomLocalizer.LocalizedItem", items)));
+        SystemDictionary("UI", "en", entries.Select(e => (e.key, e.en)).ToArray());
+        foreach (var e in entries) LocalizationSettings.AddEntry("UI", e.key.ToString(), "ja", e.ja);
     }
 
     static GameObject Button(GameObject dialog, int i) => dialog.transform.Find("Window/Buttons").GetChild(i).gameObject;

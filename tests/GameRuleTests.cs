@@ -38,9 +38,6 @@ public class GameRuleTests : HostTest
         return go;
     }
 
-    public static void Click(GameObject go) => ExecuteEvents.Execute(go,
-        new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
-
     static FSMOwner Fsm(string from, string evt, string to)
     {
         var fsm = new GameObject("FSM").AddComponent<FSMOwner>();
@@ -111,23 +108,8 @@ public class GameRuleTests : HostTest
         Assert.Equal(opened, open.GetValue());
     }
 
-    static void Names()
-    {
-        Get<Dictionary<K, string>>(typeof(LocalizedDictionaly), "LocalizeDictionary").Clear();
-        var names = new[] { (K.Enemy01, "Slime"), (K.Enemy02, "Bat"), (K.Enemy03, "Rat"), (K.Enemy10, "Queen"), (K.Enemy99, "???") };
-        var type = typeof(LocalizedDictionaly).Assembly.GetType("MyTools.CustomLocalizer.LocalizedItem");
-        var items = Array.CreateInstance(type, names.Length);
-        for (int i = 0; i < names.Length; i++)
-        {
-            LocalizationSettings.AddEntry("Enemy", names[i].Item1.ToString(), "en", names[i].Item2);
-            var item = Set(Activator.CreateInstance(type, true), "_keyword", names[i].Item1);
-            items.SetValue(Set(item, "_localizedString", new LocalizedString("Enemy", names[i].Item1.ToString())), i);
-        }
-        var go = new GameObject("Localizer");
-        go.SetActive(false);
-        Set(go.AddComponent<LocalizedDictionaly>(), "_localizedItemList", items);
-        go.SetActive(true);
-    }
+    static void Names() => SystemDictionary("Enemy", "en",
+        (K.Enemy01, "Slime"), (K.Enemy02, "Bat"), (K.Enemy03, "Rat"), (K.Enemy10, "Queen"), (K.Enemy99, "???"));
 
     static GameObject[] Slots() => Enumerable.Range(0, 3).Select(i =>
     {

@@ -3,9 +3,14 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Collections;
 using MyTools.AddressablesSceneChanger;
+using MyTools.CustomLocalizer;
 using MyTools.SaveManager;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +29,7 @@ public abstract class HostTest : IDisposable
         GameStatic.IsEditor = false;
         ScriptableSaveList.HashSet.Clear();
         ScriptablePersistanceList.HashSet.Clear();
+        Get<IDictionary>(typeof(LocalizedDictionaly), "LocalizeDictionary").Clear();
     }
 
     public void Dispose()
@@ -63,6 +69,29 @@ public abstract class HostTest : IDisposable
             if (m != null) return m.Invoke(target, args);
         }
         throw new MissingMethodException(target.GetType().Name, method);
+    }
+
+    /// <summary>A left click, delivered as the event system delivers it.</summary>
+    public static void Click(GameObject go) => ExecuteEvents.Execute(go,
+        new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+
+    /// <summary>LocalizedDictionaly set up as the System scene does: one item a keyword, read from
+    /// the string table entry registered here for the locale.</summary>
+    protected static LocalizedDictionaly SystemDictionary(string table, string locale, params (LocalizedDictionaly.Keyword key, string text)[] entries)
+    {
+        var itemType = typeof(LocalizedDictionaly).Assembly.GetType("MyTools.CustomLocalizer.LocalizedItem");
+        var items = Array.CreateInstance(itemType, entries.Length);
+        for (int i = 0; i < entries.Length; i++)
+        {
+            LocalizationSettings.AddEntry(table, entries[i].key.ToString(), locale, entries[i].text);
+            var item = Set(Activator.CreateInstance(itemType, true), "_keyword", entries[i].key);
+            items.SetValue(Set(item, "_localizedString", new LocalizedString(table, entries[i].key.ToString())), i);
+        }
+        var system = new GameObject("System");
+        system.SetActive(false);
+        var dictionary = Set(system.AddComponent<LocalizedDictionaly>(), "_localizedItemList", items);
+        system.SetActive(true);
+        return dictionary;
     }
 
     protected static T So<T>(string name = null) where T : ScriptableObject

@@ -20,9 +20,6 @@ public class OptionTests : HostTest
         return so;
     }
 
-    static void Click(GameObject go) =>
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
-
     [Fact]
     public void OptionPanelOpensPausedAndClosingSavesSystemDataAndResumesTime()
     {

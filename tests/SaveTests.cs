@@ -39,9 +39,6 @@ public class SaveTests : HostTest
         return go;
     }
 
-    static void Click(GameObject go) =>
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
-
     [Fact]
     public void SaveDataWritesEverySavableToItsFileAndLoadDataReadsThemBack()
     {
@@ -141,23 +138,6 @@ public class SaveTests : HostTest
         new[] { "UI/Labels/Index", "UI/Labels/LV", "UI/Labels/Progress", "UI/Time" }
             .Select(p => panel.transform.Find("Slot" + slot + "/" + p).GetComponent<TextMeshProUGUI>().text).ToArray();
 
-    static void SystemDictionary(params (K key, string text)[] entries)
-    {
-        Get<System.Collections.IDictionary>(typeof(LocalizedDictionaly), "LocalizeDictionary").Clear();
-        var itemType = typeof(LocalizedDictionaly).Assembly.GetType("MyTools.CustomLocalizer.LocalizedItem");
-        var items = Array.CreateInstance(itemType, entries.Length);
-        for (int i = 0; i < entries.Length; i++)
-        {
-            LocalizationSettings.AddEntry("UI", entries[i].key.ToString(), "en", entries[i].text);
-            var item = Set(Activator.CreateInstance(itemType, true), "_keyword", entries[i].key);
-            items.SetValue(Set(item, "_localizedString", new LocalizedString("UI", entries[i].key.ToString())), i);
-        }
-        var system = new GameObject("System");
-        system.SetActive(false);
-        Set(system.AddComponent<LocalizedDictionaly>(), "_localizedItemList", items);
-        system.SetActive(true);
-    }
-
     static string Dialog()
     {
         var window = Object.FindObjectOfType<ConfirmationWindow>();
@@ -202,7 +182,7 @@ public class SaveTests : HostTest
     [Fact]
     public void SavingOverDataAsksFirstAndOnlyYesOverwrites()
     {
-        SystemDictionary((K.AskSaveOverride, "Overwrite?"), (K.OKSave, "Save"), (K.Cancel, " "));
+        SystemDictionary("UI", "en", (K.AskSaveOverride, "Overwrite?"), (K.OKSave, "Save"), (K.Cancel, " "));
         var lv = Int<ScriptableInt>("LV");
         lv.SetValue(7);
         SaveManager.SaveData("1");
@@ -227,7 +207,7 @@ public class SaveTests : HostTest
     [InlineData(true)]
     public void LoadModeLoadsAFilledSlotAndGoesToLoading(bool confirm)
     {
-        SystemDictionary((K.AskLoad, ""), (K.OKLoad, ""), (K.Cancel, ""));
+        SystemDictionary("UI", "en", (K.AskLoad, ""), (K.OKLoad, ""), (K.Cancel, ""));
         var lv = Int<ScriptableInt>("LV");
         lv.SetValue(7);
         SaveManager.SaveData("1");

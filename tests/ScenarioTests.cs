@@ -154,7 +154,6 @@ public class ScenarioTests : HostTest
     public void ParameterSetterWritesGameValuesAndMobNameIntoScenarioParams()
     {
         var dict = Get<Dictionary<LocalizedDictionaly.Keyword, string>>(typeof(LocalizedDictionaly), "LocalizeDictionary");
-        dict.Clear();
         foreach (LocalizedDictionaly.Keyword k in Enum.GetValues(typeof(LocalizedDictionaly.Keyword))) dict[k] = k.ToString();
         var enemies = So<EnemySO>();
         enemies.Enemies = Enumerable.Range(0, 15).Select(_ => new EnemyModel()).ToArray();

@@ -25,7 +25,7 @@ public class SceneStartupTests : HostTest
         Set(go.AddComponent<ReactiveButton>(), "_UI", go.AddComponent<UIBehaviourComponent>());
         Set(go.AddComponent<RegisterReactiveUICommand>(), "command", command);
         Host.Frame();
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+        Click(go);
         Host.Frames(2);
     }
 

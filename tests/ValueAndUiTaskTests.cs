@@ -39,20 +39,6 @@ public class ValueAndUiTaskTests : HostTest
         return cg;
     }
 
-    static void Localize(LocalizedDictionaly.Keyword key, string text)
-    {
-        Get<Dictionary<LocalizedDictionaly.Keyword, string>>(typeof(LocalizedDictionaly), "LocalizeDictionary").Clear();
-        LocalizationSettings.AddEntry("UI", key.ToString(), "ja", text);
-        var itemType = typeof(LocalizedDictionaly).Assembly.GetType("MyTools.CustomLocalizer.LocalizedItem");
-        var item = Set(Set(Activator.CreateInstance(itemType, true), "_keyword", key), "_localizedString", new LocalizedString("UI", key.ToString()));
-        var items = Array.CreateInstance(itemType, 1);
-        items.SetValue(item, 0);
-        var go = new GameObject("Localizer");
-        go.SetActive(false);
-        Set(go.AddComponent<LocalizedDictionaly>(), "_localizedItemList", items);
-        go.SetActive(true);
-    }
-
     [Fact]
     public void BuyStateChargesTheTotalAndJumpsBack()
     {
@@ -127,7 +113,7 @@ public class ValueAndUiTaskTests : HostTest
     [Fact]
     public void OpeningThePanelShowsTextsAndFadesIn()
     {
-        Localize(LocalizedDictionaly.Keyword.OK, "了解");
+        SystemDictionary("UI", "ja", (LocalizedDictionaly.Keyword.OK, "了解"));
         var cg = Panel(0, false);
         var title = new GameObject("Title").AddComponent<TextMeshProUGUI>();
         var price = new GameObject("Price").AddComponent<TextMeshProUGUI>();
