@@ -23,7 +23,6 @@ public class ButtonPartsTests : HostTest
 
     static void Send<T>(GameObject go, ExecuteEvents.EventFunction<T> f) where T : IEventSystemHandler
         => ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, f);
-    static void Click(GameObject go) => Send(go, ExecuteEvents.pointerClickHandler);
     static void Enter(GameObject go) => Send(go, ExecuteEvents.pointerEnterHandler);
 
     static UIBehaviourComponent Button(out GameObject go)
