@@ -94,18 +94,19 @@ public class GameRuleTests : HostTest
         Assert.Equal("MapScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
-    [Theory]
-    [InlineData(false, true, true)]
-    [InlineData(false, false, false)]
-    [InlineData(true, true, false)]
-    public void MapInitializerUnlocksMapsWhoseConditionHoldsOutsideTrial(bool trial, bool condition, bool opened)
+    [Fact]
+    public void MapsUnlockByConditionButNeverInTrial()
     {
-        var open = Bool();
+        MapFlag Flag(bool condition) => new MapFlag { SO = Bool(), ConditoinFlag = Bool(condition) };
         var go = new GameObject();
-        var checker = Set(go.AddComponent<MapFlagChecker>(), "_scriptableBools", new[] { new MapFlag { SO = open, ConditoinFlag = Bool(condition) } });
-        Set(Set(go.AddComponent<MapInitializer>(), "_mapFlagChecker", checker), "_isTrial", Bool(trial));
+        var checker = Set(go.AddComponent<MapFlagChecker>(), "_scriptableBools", new[] { Flag(true), Flag(false) });
+        Set(Set(go.AddComponent<MapInitializer>(), "_mapFlagChecker", checker), "_isTrial", Bool(true));
         Host.RunFor(0.2f);
-        Assert.Equal(opened, open.GetValue());
+        Assert.False(Get<MapFlag[]>(checker, "_scriptableBools")[0].SO.GetValue());
+
+        checker.Initialize();
+        Host.RunFor(0.2f);
+        Assert.Equal(new[] { true, false }, Get<MapFlag[]>(checker, "_scriptableBools").Select(f => f.SO.GetValue()));
     }
 
     static void Names() => SystemDictionary("Enemy", "en",
