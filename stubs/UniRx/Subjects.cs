@@ -36,14 +36,14 @@ namespace UniRx
     public class Subject<T> : IObserver<T>, IObservable<T>
     {
         readonly ObserverList<T> observers = new ObserverList<T>();
-        bool stopped;
+        private protected bool stopped;
         Exception error;
 
-        public void OnNext(T value) { if (!stopped) observers.OnNext(value); }
+        public virtual void OnNext(T value) { if (!stopped) observers.OnNext(value); }
         public void OnError(Exception e) { if (stopped) return; stopped = true; error = e; observers.Stop(e); }
         public void OnCompleted() { if (stopped) return; stopped = true; observers.Stop(null); }
 
-        public IDisposable Subscribe(IObserver<T> observer)
+        public virtual IDisposable Subscribe(IObserver<T> observer)
         {
             if (stopped)
             {
@@ -55,28 +55,18 @@ namespace UniRx
     }
 
     // Like Subject, but keeps the latest value and sends it to each new subscriber first.
-    public class BehaviorSubject<T> : IObserver<T>, IObservable<T>
+    public class BehaviorSubject<T> : Subject<T>
     {
-        readonly ObserverList<T> observers = new ObserverList<T>();
         T value;
-        bool stopped;
-        Exception error;
 
         public BehaviorSubject(T defaultValue) { value = defaultValue; }
 
-        public void OnNext(T v) { if (stopped) return; value = v; observers.OnNext(v); }
-        public void OnError(Exception e) { if (stopped) return; stopped = true; error = e; observers.Stop(e); }
-        public void OnCompleted() { if (stopped) return; stopped = true; observers.Stop(null); }
+        public override void OnNext(T v) { if (stopped) return; value = v; base.OnNext(v); }
 
-        public IDisposable Subscribe(IObserver<T> observer)
+        public override IDisposable Subscribe(IObserver<T> observer)
         {
-            if (stopped)
-            {
-                if (error != null) observer.OnError(error); else observer.OnCompleted();
-                return Disposable.Empty;
-            }
-            var subscription = observers.Add(observer);
-            observer.OnNext(value);
+            var subscription = base.Subscribe(observer);
+            if (!stopped) observer.OnNext(value);
             return subscription;
         }
     }
