@@ -27,21 +27,12 @@ public class ButtonPartsTests : HostTest
 
     static UIBehaviourComponent Button(out GameObject go)
     {
-        go = new GameObject("Button");
-        var ui = go.AddComponent<UIBehaviourComponent>();
-        Set(go.AddComponent<ReactiveButton>(), "_UI", ui);
-        return ui;
+        go = Clickable();
+        return go.GetComponent<UIBehaviourComponent>();
     }
 
     static T Part<T>(GameObject go, object target, ScriptableObject setting) where T : Component
         => Set(Set(go.AddComponent<T>(), "_target", target), "_setting", setting);
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
 
     [Fact]
     public void StateVisualsFollowHoverPressAndDisable()
@@ -207,8 +198,7 @@ public class ButtonPartsTests : HostTest
             "QuitGame" => new QuitGame(),
             _ => Set(new Mute(), "_target", volume),
         };
-        Button(out var go);
-        Set(go.AddComponent<RegisterReactiveUICommand>(), "command", command);
+        var go = CommandButton(command);
         Host.Frame();
 
         Click(go);
@@ -289,8 +279,7 @@ public class ButtonPartsTests : HostTest
         int fired = 0;
         var onYes = new UnityEvent();
         onYes.AddListener(() => fired++);
-        Button(out var go);
-        Set(go.AddComponent<RegisterReactiveUICommand>(), "command", Set(new CheatButton(), "UnityEvent", onYes));
+        var go = CommandButton(Set(new CheatButton(), "UnityEvent", onYes));
         Host.Frame();
 
         Click(go);

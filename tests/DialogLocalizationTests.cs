@@ -52,10 +52,8 @@ public class DialogLocalizationTests : HostTest
     public void SceneChangeWithConfirmationAsksAndTheYesButtonLoadsTheScene()
     {
         Dictionary((Keyword.AskTitleBack, "Back to title?", "?"), (Keyword.OKBack, "Back", "!"), (Keyword.Cancel, "", ""));
-        var button = new GameObject("TitleButton");
-        Set(button.AddComponent<ReactiveButton>(), "_UI", button.AddComponent<UIBehaviourComponent>());
-        Set(button.AddComponent<RegisterReactiveUICommand>(), "command", Set(Set(Set(new SceneChangeWithConfirmation(),
-            "_question", Keyword.AskTitleBack), "_yes", Keyword.OKBack), "_sceneName", SceneName.Title));
+        var button = CommandButton(Set(Set(Set(new SceneChangeWithConfirmation(),
+            "_question", Keyword.AskTitleBack), "_yes", Keyword.OKBack), "_sceneName", SceneName.Title), "TitleButton");
         Host.Frame();
         Click(button);
 

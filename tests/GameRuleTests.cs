@@ -32,8 +32,7 @@ public class GameRuleTests : HostTest
 
     public static GameObject Clickable<T>(out T area) where T : Component
     {
-        var go = new GameObject(typeof(T).Name);
-        Set(go.AddComponent<ReactiveButton>(), "_UI", go.AddComponent<UIBehaviourComponent>());
+        var go = Clickable(typeof(T).Name);
         area = go.AddComponent<T>();
         return go;
     }

@@ -17,9 +17,8 @@ public class HelpTooltipTests : HostTest
 
     static GameObject Button<T>(Action<T> setup) where T : Component
     {
-        var go = new GameObject("Button");
+        var go = Clickable();
         go.SetActive(false);
-        Set(go.AddComponent<ReactiveButton>(), "_UI", go.AddComponent<UIBehaviourComponent>());
         setup(go.AddComponent<T>());
         go.SetActive(true);
         return go;

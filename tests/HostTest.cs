@@ -7,6 +7,7 @@ using System.Collections;
 using MyTools.AddressablesSceneChanger;
 using MyTools.CustomLocalizer;
 using MyTools.SaveManager;
+using ReactiveUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Localization;
@@ -74,6 +75,29 @@ public abstract class HostTest : IDisposable
     /// <summary>A left click, delivered as the event system delivers it.</summary>
     public static void Click(GameObject go) => ExecuteEvents.Execute(go,
         new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    /// <summary>A ReactiveButton on its own object, wired to its area as a scene wires it.</summary>
+    public static GameObject Clickable(string name = "Button")
+    {
+        var go = new GameObject(name);
+        Set(go.AddComponent<ReactiveButton>(), "_UI", go.AddComponent<UIBehaviourComponent>());
+        return go;
+    }
+
+    /// <summary>A button whose click runs the command.</summary>
+    public static GameObject CommandButton(IButtonCommand command, string name = "Button")
+    {
+        var go = Clickable(name);
+        Set(go.AddComponent<RegisterReactiveUICommand>(), "command", command);
+        return go;
+    }
 
     /// <summary>LocalizedDictionaly set up as the System scene does: one item a keyword, read from
     /// the string table entry registered here for the locale.</summary>

@@ -91,9 +91,7 @@ public class OptionTests : HostTest
     {
         var se = Set(Volume("SE", 30), "InitialValue", 70);
         Sprite sound = new Sprite(), muted = new Sprite();
-        var button = new GameObject("MuteButton");
-        Set(button.AddComponent<ReactiveButton>(), "_UI", button.AddComponent<UIBehaviourComponent>());
-        Set(button.AddComponent<RegisterReactiveUICommand>(), "command", Set(new Mute(), "_target", se));
+        var button = CommandButton(Set(new Mute(), "_target", se), "MuteButton");
         var icon = button.AddComponent<Image>();
         icon.sprite = sound;
         Set(Set(Set(button.AddComponent<ToggleMute>(), "_target", icon), "VolumeSO", se), "_muteImage", muted);

@@ -32,10 +32,8 @@ public class ReactiveButtonTests : HostTest
     public void ClickRunsTheCommandOnlyWhileInteractable()
     {
         var flag = So<ScriptableBool>("Flag");
-        var button = new GameObject("Button");
-        var ui = button.AddComponent<UIBehaviourComponent>();
-        Set(button.AddComponent<ReactiveButton>(), "_UI", ui);
-        Set(button.AddComponent<RegisterReactiveUICommand>(), "command", Set(new ReversBool(), "_scriptableBool", flag));
+        var button = CommandButton(Set(new ReversBool(), "_scriptableBool", flag));
+        var ui = button.GetComponent<UIBehaviourComponent>();
         Host.Frame();
 
         Click(button);

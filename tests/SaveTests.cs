@@ -32,13 +32,6 @@ public class SaveTests : HostTest
     }
     static T Int<T>(string name, bool system = false) where T : ScriptableInt => Set(Savable<T>(name, system), "_maxValue", 100);
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
     [Fact]
     public void SaveDataWritesEverySavableToItsFileAndLoadDataReadsThemBack()
     {

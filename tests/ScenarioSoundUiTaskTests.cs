@@ -44,9 +44,7 @@ public class ScenarioSoundUiTaskTests : HostTest
 
     static T Button<T>(string field, object value) where T : Component
     {
-        var b = new GameObject();
-        Set(b.AddComponent<ReactiveButton>(), "_UI", b.AddComponent<UIBehaviourComponent>());
-        return Set(b.AddComponent<T>(), field, value);
+        return Set(Clickable().AddComponent<T>(), field, value);
     }
 
     static TextMeshProNovelText Tmp()

@@ -21,9 +21,7 @@ public class SceneStartupTests : HostTest
 
     static void Press(IButtonCommand command)
     {
-        var go = new GameObject("Button");
-        Set(go.AddComponent<ReactiveButton>(), "_UI", go.AddComponent<UIBehaviourComponent>());
-        Set(go.AddComponent<RegisterReactiveUICommand>(), "command", command);
+        var go = CommandButton(command);
         Host.Frame();
         Click(go);
         Host.Frames(2);
