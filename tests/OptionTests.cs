@@ -31,6 +31,7 @@ public class OptionTests : HostTest
         sliderObject.transform.SetParent(prefab.transform);
         var prefabSlider = sliderObject.AddComponent<Slider>();
         Set(Set(sliderObject.AddComponent<ShowScriptableOnIntaractiveSlider>(), "_volume", se), "_slider", prefabSlider);
+        CommandButton(Set(new Mute(), "_target", se), "Mute").transform.SetParent(prefab.transform);
         var mark = new GameObject("SaveCheckMark").AddComponent<CanvasGroup>();
         Set(mark.gameObject.AddComponent<SaveCheckMark>(), "canvas", mark);
 
@@ -47,6 +48,7 @@ public class OptionTests : HostTest
         Assert.Equal(30, se.GetValue());
         se.SetValue(45);
         Assert.Equal(45, slider.value);
+        Click(option.transform.Find("Mute").gameObject);
 
         option.SelfDestroy();
         Host.RunFor(0.1f);
@@ -58,7 +60,7 @@ public class OptionTests : HostTest
         Assert.Equal(1f, Time.timeScale);
         Assert.True(mark.alpha > 0);
         var file = JsonNode.Parse(File.ReadAllText(Path.Combine(Folder, "SAVEDATA", "SaveSystem.sav")));
-        Assert.Equal((45, false), ((int)file["Volume_SE"]["value"], (bool)file["Volume_SE_mute"]["value"]));
+        Assert.Equal((45, true), ((int)file["Volume_SE"]["value"], (bool)file["Volume_SE_mute"]["value"]));
         Assert.Empty(Debug.Exceptions);
     }
 

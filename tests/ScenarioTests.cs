@@ -10,6 +10,7 @@ using Utage;
 using UtageIntegration;
 using Xunit;
 using static Utage.AdvImportCommand;
+using Object = UnityEngine.Object;
 
 public class ScenarioTests : HostTest
 {
@@ -211,6 +212,25 @@ public class ScenarioTests : HostTest
         Assert.Equal("Get", Assert.Single(MasterAudio.PlayingSounds).clip);
         Host.Frames(2);
         Assert.Equal("ADVScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ReceiverInEnginePrefabTakesEachMessageOnceOnItsOwnInstance()
+    {
+        var prefab = Utage(So<AdvImportScenarios>().AddScenario("Test", SendMessage("AddValue", "X", "1")));
+        var feeling = Int("Feeling", 50);
+        prefab.GetComponent<AdvScenarioPlayer>().onBeginScenario.AddListener(With(prefab.AddComponent<CustomSendMessageReceiver>(), "_feeling", feeling).SetEngine);
+        Host.MakePrefab(prefab);
+        for (int i = 0; i < 2; i++)
+        {
+            var init = Set(new GameObject("Init").AddComponent<UtageInitializer>(), "UtagePrefab", prefab);
+            init.Initialize(ScenarioName.Test);
+            Host.Frames(3);
+            Object.Destroy(init.Engine.gameObject);
+            Object.Destroy(init.gameObject);
+            Host.Frame();
+        }
+        Assert.Equal(52, feeling.GetValue());
     }
 
     [Theory]

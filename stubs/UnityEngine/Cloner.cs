@@ -1,6 +1,7 @@
 // Stand-in for Unity's serializer as Instantiate uses it: copies serialized fields (public or
 // [SerializeField]/[SerializeReference], not [NonSerialized]/static/readonly) by reflection; lists,
-// arrays and [Serializable] classes deep, Objects inside the cloned hierarchy re-pointed to the clone.
+// arrays, [Serializable] classes and any value held in a [SerializeReference] field deep; Objects
+// inside the cloned hierarchy, and delegates (persistent calls) whose target is one, re-pointed to the clone.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -86,32 +87,35 @@ namespace UnityEngine
         internal void CopyFields(object src, object dst)
         {
             (src as ISerializationCallbackReceiver)?.OnBeforeSerialize();
-            foreach (var f in SerializedFields(src.GetType())) f.SetValue(dst, Copy(f.GetValue(src), f.GetValue(dst)));
+            foreach (var f in SerializedFields(src.GetType()))
+                f.SetValue(dst, Copy(f.GetValue(src), f.GetValue(dst), f.IsDefined(typeof(SerializeReference))));
             FillNulls(dst);
             (dst as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
-        object Copy(object v, object fresh)
+        object Copy(object v, object fresh, bool byReference = false)
         {
             if (v == null) return null;
             if (v is Object o) return Map.TryGetValue(o, out var m) ? m : o;
             var t = v.GetType();
-            if (t.IsValueType || v is string || v is Delegate || v is Type) return v;
+            if (v is Delegate d) return Delegate.Combine(d.GetInvocationList().Select(call => call.Target is Object target
+                && Map.TryGetValue(target, out var clone) ? Delegate.CreateDelegate(t, clone, call.Method) : call).ToArray());
+            if (t.IsValueType || v is string || v is Type) return v;
             if (Map.TryGetValue(v, out var done)) return done;
             if (v is Array a)
             {
                 var arr = Array.CreateInstance(t.GetElementType(), a.Length);
                 Map[v] = arr;
-                for (int i = 0; i < a.Length; i++) arr.SetValue(Copy(a.GetValue(i), null), i);
+                for (int i = 0; i < a.Length; i++) arr.SetValue(Copy(a.GetValue(i), null, byReference), i);
                 return arr;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)(Map[v] = Activator.CreateInstance(t));
-                foreach (var item in (IList)v) list.Add(Copy(item, null));
+                foreach (var item in (IList)v) list.Add(Copy(item, null, byReference));
                 return list;
             }
-            if (!IsSerializableClass(t)) return fresh; // Unity does not serialize it: the new instance keeps its own
+            if (!byReference && !IsSerializableClass(t)) return fresh; // Unity does not serialize it: the new instance keeps its own
             var copy = Map[v] = NewInstance(t);
             CopyFields(v, copy);
             return copy;

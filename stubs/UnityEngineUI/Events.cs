@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent / UnityEvent<T0>.
 // Listeners live in a serialized list, so Instantiate copies them like Unity's persistent calls
-// (the delegates themselves are shared, not re-pointed).
+// (a listener on an Object inside the cloned hierarchy calls the clone's counterpart).
 using System;
 using System.Collections.Generic;
 
