@@ -30,6 +30,7 @@ public class CsvFadePanelTests : HostTest
     [InlineData("\"say \"\"hi\"\"\",x", "say \"hi\"|x")]
     [InlineData("\"two\nlines\",z\r\n   w,v", "two\nlines|z/w|v")]
     [InlineData("a,\n\n  b,", "a|/b|")]
+    [InlineData("x,y\nz\n", "x|y/z")]
     [InlineData("ab\"c,d\"", "abc,d")]
     [InlineData("", "")]
     public void QuotedCsvParsesFieldsAndRows(string src, string rows)

@@ -72,6 +72,9 @@ public class ScenarioSoundUiTaskTests : HostTest
         Assert.Equal("None", bgm.currentClip);
         Assert.Equal(new[] { "Get" }, Clips);
         Assert.False(system.IsPlaying("Se", "Get"));
+        MasterAudio.PlaySound("AB", clip: "AB0123");
+        system.StopAll(0);
+        Assert.Empty(Clips);
     }
 
     [Theory]

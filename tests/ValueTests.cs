@@ -72,7 +72,7 @@ public class ValueTests : HostTest
         var seen = new List<int>();
         v.RuntimeValue.Subscribe(seen.Add);
         v.SetLock(true);
-        v.SetValue(10f); v.AddValue(5); v.AddValue(5f);
+        v.SetValue(10f); ((CustomScriptable<int>)v).SetValue(10); v.AddValue(5); v.AddValue(5f);
         v.ForceNotify();
         Assert.Equal(new[] { 50, 50 }, seen);
         v.SetMax(40);
@@ -93,7 +93,7 @@ public class ValueTests : HostTest
         var b = So<ScriptableBool>("B");
         b.SetValue(true);
         b.SetLock(true);
-        b.ReverseValue();
+        b.ReverseValue(); b.SetValue(false);
         Assert.True(b.GetValue());
     }
 
@@ -137,7 +137,7 @@ public class ValueTests : HostTest
         Assert.True(list.GetValue());
         With(list, "_setFlagsOnEnable", true, "_boolOnEnable", false);
         Host.CallEditor(list, "OnEnable");
-        Assert.Equal(0, list.CountTrue());
+        Assert.Equal(1, list.CountTrue());
     }
 
     [Fact]

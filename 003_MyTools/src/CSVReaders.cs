@@ -68,10 +68,11 @@ public class CSVReaders
                         parsed.Add(line);
                         return parsed;
                     // Trailing whitespace after the last line break adds no empty row.
-                    case ParsingMode.OutQuote when line.Count == 0 && string.Empty.Equals(c.ToString().Trim()):
+                    case ParsingMode.OutQuote when line.Count == 0 && sb.Length == 0 && string.Empty.Equals(c.ToString().Trim()):
                         return parsed;
+                    // A final line break ends the row and is not part of its last field.
                     case ParsingMode.OutQuote:
-                        sb.Append(c);
+                        if (c != '\n' && c != '\r') sb.Append(c);
                         line.Add(sb.ToString());
                         parsed.Add(line);
                         return parsed;

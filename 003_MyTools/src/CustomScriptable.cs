@@ -26,7 +26,7 @@ public class CustomScriptable<T> :ScriptableObject , ISerializationCallbackRecei
 
     public T GetValue()=> _runtimeValue.Value;
     /// <summary>
-    /// The base only refuses writes while locked and never stores the value; subclasses assign
+    /// The base never stores the value; subclasses refuse writes while locked and assign
     /// _runtimeValue.
     /// </summary>
     public virtual void SetValue(T val)

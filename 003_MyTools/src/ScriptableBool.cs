@@ -20,7 +20,7 @@ public class ScriptableBool : CustomScriptable<bool>, ISavable, IPersistSO, IScr
 
     public override void SetValue(bool val)
     {
-        base.SetValue(val);
+        if (_lock.Value) { return; }
         _runtimeValue.Value = val;
     }
 

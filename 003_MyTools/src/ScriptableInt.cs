@@ -23,12 +23,12 @@ public class ScriptableInt : CustomScriptable<int>, ISavable, IPersistSO, ISlide
 
     public override void SetValue(int val)
     {
-        base.SetValue(val);
+        if (_lock.Value) { return; }
         _runtimeValue.Value = Mathf.Clamp(val, _minValue, _maxValue);
     }
 
     /// <summary>
-    /// Unlike the int overload, this one checks the lock itself and skips base.SetValue.
+    /// Like the int overload, a locked value ignores the write.
     /// </summary>
     public void SetValue(float val)
     {

@@ -113,7 +113,7 @@ namespace UtageIntegration
                     MasterAudio.StopAllOfSound(BUSGroup.SE.ToString());
                     break;
                 case "Voice":
-                    MasterAudio.StopAllOfSound(BUSGroup.Voice.ToString());
+                    MasterAudio.StopBus(BUSGroup.Voice.ToString());
                     break;
                 case "Ambience":
                     MasterAudio.StopAllOfSound(BUSGroup.BGV.ToString());
@@ -137,7 +137,7 @@ namespace UtageIntegration
             MasterAudio.StopAllOfSound(BUSGroup.BGM.ToString());
             MasterAudio.StartPlaylistOnClip(BUSGroup.BGM.ToString(), "None");
             MasterAudio.StopAllOfSound(BUSGroup.SE.ToString());
-            MasterAudio.StopAllOfSound(BUSGroup.Voice.ToString());
+            MasterAudio.StopBus(BUSGroup.Voice.ToString());
             MasterAudio.StopAllOfSound(BUSGroup.BGV.ToString());
         }
 
