@@ -27,6 +27,7 @@ public abstract class HostTest : IDisposable
         Directory.CreateDirectory(Path.Combine(Folder, "Data"));
         Application.dataPath = Path.Combine(Folder, "Data");
         Set(typeof(SceneChanger), "_instacne", null);
+        SceneNameExtension.SceneChangerSettings = null;
         GameStatic.IsEditor = false;
         ScriptableSaveList.HashSet.Clear();
         ScriptablePersistanceList.HashSet.Clear();

@@ -70,6 +70,7 @@ public class SceneStartupTests : HostTest
     public void OtherModesAddTheSceneAndRunNoHooks(LoadSceneType mode)
     {
         int hooks = 0, completed = 0;
+        SceneNameExtension.SceneChangerSettings = ScriptableObject.CreateInstance<SceneChangerSettings>();
         SceneChanger.RegisterBeforeLoadEvent(() => hooks++);
         SceneChanger.RegisterAfterLoadEvent(() => hooks++);
         var keep = new GameObject("Keep");

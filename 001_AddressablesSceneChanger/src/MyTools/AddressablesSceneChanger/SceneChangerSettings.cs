@@ -11,10 +11,9 @@ namespace MyTools.AddressablesSceneChanger
         public string Prefix => _prefixOfAddress;
         public string Extention => _extenstionOfAddress;
         /// <summary>
-        /// The prefix has no trailing separator, so the enum name is joined directly to it unless
-        /// the asset adds one.
+        /// The prefix ends with the folder separator, so the enum name is joined directly to it.
         /// </summary>
-        [SerializeField] private string _prefixOfAddress = "Assets/Scenes";
+        [SerializeField] private string _prefixOfAddress = "Assets/Scenes/";
         [SerializeField] private string _extenstionOfAddress = ".unity";
     }
 }
