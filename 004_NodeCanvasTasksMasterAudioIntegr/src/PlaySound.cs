@@ -56,8 +56,8 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
                 variation = null;
             }
 
-            // The position-less call is used only when both flags are off. Either useLocation or
-            // attachSound alone plays the sound at the agent.
+            // The position-less call is used only when both flags are off. attachSound makes the
+            // sound follow the agent; useLocation alone plays it where the agent is.
             if (!useLoc && !useTransform)
             {
                 MasterAudio.PlaySoundAndForget(soundName,
@@ -65,6 +65,15 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
                                         pitch,
                                         time,
                                         variation);
+            }
+            else if (useTransform)
+            {
+                MasterAudio.PlaySound3DFollowTransformAndForget(soundName,
+                                                     agent,
+                                                     newVolume,
+                                                     pitch,
+                                                     time,
+                                                     variation);
             }
             else
             {

@@ -30,8 +30,8 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
         protected override void OnUpdate()
         {
             // For example, going from 1 to 0.4 over 0.2 s gives 0.7 at 0.1 s. Lerp clamps t, so
-            // the last frame lands on the target.
-            MasterAudio.PlaylistMasterVolume = Mathf.Lerp(original, volume.value, elapsedTime / time.value);
+            // the last frame lands on the target; a time of 0 sets the target at once.
+            MasterAudio.PlaylistMasterVolume = Mathf.Lerp(original, volume.value, time.value > 0 ? elapsedTime / time.value : 1f);
 
             if (elapsedTime >= time.value)
             {

@@ -22,7 +22,7 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
 
         protected override void OnExecute()
         {
-			MasterAudio.StartPlaylist(playlistController.value, playlistController.value, playlistName.value);
+			MasterAudio.StartPlaylist(playlistController.value, playlistName.value);
 			EndAction();
         }
     }

@@ -80,6 +80,13 @@ namespace DarkTonic.MasterAudio
         public static void PlaySound3DAtTransformAndForget(string sType, Transform sourceTrans, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
             => Play(sType, volumePercentage, pitch, delaySoundTime, variationName, sourceTrans);
 
+        // Like the call above, but the sound moves with the transform.
+        public static void PlaySound3DFollowTransformAndForget(string sType, Transform sourceTrans, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
+        {
+            var r = Play(sType, volumePercentage, pitch, delaySoundTime, variationName, sourceTrans);
+            if (r != null) r.followsTransform = true;
+        }
+
         static PlaySoundResult Play(string groupName, float volume, float? pitch, float delay, string variationName, Transform at)
         {
             var g = GrabGroup(groupName);
@@ -149,7 +156,7 @@ namespace DarkTonic.MasterAudio
         }
 
         // ---- playlists (by controller name; unknown names are ignored) ----
-        public static void StartPlaylist(string playlistControllerName, string playlistName, string clipName) => FindController(playlistControllerName)?.StartPlaylist(playlistName, clipName);
+        public static void StartPlaylist(string playlistControllerName, string playlistName, string clipName = null) => FindController(playlistControllerName)?.StartPlaylist(playlistName, clipName);
         public static void StartPlaylistOnClip(string playlistControllerName, string clipName) => FindController(playlistControllerName)?.TriggerPlaylistClip(clipName);
         public static void TriggerPlaylistClip(string playlistControllerName, string clipName) => FindController(playlistControllerName)?.TriggerPlaylistClip(clipName);
         public static void TriggerNextPlaylistClip(string playlistControllerName) => FindController(playlistControllerName)?.PlayNextSong();

@@ -50,7 +50,7 @@ namespace DarkTonic.MasterAudio
         public MasterAudioGroup group;
         public Transform transform;
         public float volumePercentage, pitch, delayRemaining, time;
-        public bool isFinished;
+        public bool isFinished, followsTransform;
         public string clip => ActingVariation.name;
         public bool IsPlaying => !isFinished && delayRemaining <= 0f;
         public float EffectiveVolume => IsPlaying && !MasterAudio.IsMixerPaused && !group.isPaused ? volumePercentage * group.audibleVolume : 0f;

@@ -26,10 +26,12 @@ namespace DarkTonic.MasterAudio
 
         Playlist Active => currentPlaylist ?? (playlists.Count > 0 ? playlists[0] : null);
 
-        // Switches to the named playlist and plays clipName from it; nothing changes if either is unknown.
+        // Switches to the named playlist and plays clipName (no name: its first clip) from it; nothing
+        // changes if either is unknown.
         public bool StartPlaylist(string playlistName, string clipName)
         {
             var p = playlists.Find(x => x.playlistName == playlistName);
+            clipName ??= p?.songs.Find(_ => true);
             if (p == null || !p.songs.Contains(clipName)) return false;
             currentPlaylist = p;
             Play(clipName);

@@ -51,10 +51,11 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
 				variations = null;
 			}
 
-			// If either location or attach is set, the sound plays at the agent; attach is not
-			// separately handled.
+			// With attach the sound follows the agent; with location alone it plays where the agent is.
 			if (!location && !attach) {
 				MasterAudio.PlaySoundAndForget(sounds, vol, maybeNullPitch, d, variations);
+			} else if (attach) {
+				MasterAudio.PlaySound3DFollowTransformAndForget(sounds, agent, vol, maybeNullPitch, d, variations);
 			} else {
 				MasterAudio.PlaySound3DAtTransformAndForget(sounds, agent, vol, maybeNullPitch, d, variations);
 			}
