@@ -21,6 +21,7 @@ public class CsvFadePanelTests : HostTest
         Assert.Equal("Long" + Environment.NewLine + "sword", table.GetCellData("Sword", "NAME"));
         Assert.Equal("80", table.GetCellData("Shield", "price"));
         Assert.Same(table, csv.GetEntity());
+        Assert.Equal(3, table.RowCount);
         Assert.ThrowsAny<ArgumentOutOfRangeException>(() => table.GetCellData("Axe", "Name"));
         Assert.Throws<IndexOutOfRangeException>(() => table.GetCellData("Sword", "Weight"));
     }
@@ -54,8 +55,7 @@ public class CsvFadePanelTests : HostTest
         Host.RunFor(1.8f);
         Assert.Equal(-50f, log.anchoredPosition.y, 3);
         Host.RunFor(0.5f);
-        Assert.True(log == null);
-        Assert.Equal(0, canvas.transform.childCount);
+        Assert.True(log == null && canvas == null);
         Assert.Empty(Debug.Exceptions);
     }
 

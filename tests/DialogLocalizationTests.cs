@@ -115,6 +115,7 @@ public class DialogLocalizationTests : HostTest
     public void ChoosingALanguageRelabelsTextsAndRefillsTheDictionary()
     {
         Dictionary((Keyword.Back, "Back", "Modoru"));
+        Dictionary((Keyword.Back, "Back", "Modoru")); // the scene loaded a second time
         LocalizationSettings.AddEntry("UI", "Back", "zh-Hans", "Fanhui");
         LocalizationSettings.AddEntry("UI", "Back", "zh-Hant", " ");
         var label = new GameObject("Label").AddComponent<TextMeshProUGUI>();

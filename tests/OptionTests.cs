@@ -39,6 +39,7 @@ public class OptionTests : HostTest
         var option = Object.FindObjectOfType<OptionManager>();
         var canvas = option.GetComponent<CanvasGroup>();
         Assert.Equal((0f, 0f), (Time.timeScale, canvas.alpha));
+        Assert.NotNull(Object.FindObjectOfType<EventSystem>().GetComponent<StandaloneInputModule>());
         Host.RunFor(0.25f);
         Assert.Equal((1f, true), (canvas.alpha, canvas.blocksRaycasts));
 

@@ -145,7 +145,6 @@ public class ProgressShopMusicTests : HostTest
         Assert.Equal(1, done);
 
         user.Set();
-        Host.Frame();
         value.SetValue(3);
         Assert.Equal(1, done);
         value.SetValue(1);

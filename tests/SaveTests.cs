@@ -239,10 +239,7 @@ public class SaveTests : HostTest
         MessageBroker.Default.Publish(new Saving());
         Host.RunFor(0.35f);
         Assert.InRange(mark.alpha, 0.2f, 0.7f);
-        Host.RunFor(0.4f);
-        Assert.Equal(0.8f, mark.alpha, 3);
-        Time.timeScale = 1;
-        Host.RunFor(0.5f);
+        Host.RunFor(0.8f);
         Assert.Equal(0, mark.alpha);
     }
 }

@@ -144,10 +144,10 @@ public class ScenarioSoundUiTaskTests : HostTest
         var engine = Play(Page("<b>Hi</b>", "Alice", "AB0123.wav"), Selection("Go", "T"), Selection("Stay", "A"));
         engine.Next();
         Host.Frame();
-        AdvUguiBacklogTMP Row(int i)
+        AdvUguiBacklogTMP Row(int i, bool multi = false)
         {
-            var row = new GameObject().AddComponent<Button>().gameObject.AddComponent<AdvUguiBacklogTMP>();
-            (row.textMeshProLogText, row.textMeshProCharacterName, row.soundIcon) = (Tmp(), Tmp(), new GameObject());
+            var row = new GameObject().AddComponent<RectTransform>().gameObject.AddComponent<Button>().gameObject.AddComponent<AdvUguiBacklogTMP>();
+            (row.textMeshProLogText, row.textMeshProCharacterName, row.soundIcon, row.isMultiTextInPage) = (Tmp(), Tmp(), new GameObject(), multi);
             row.Init(engine.BacklogManager.Backlogs[i]);
             return row;
         }
@@ -157,6 +157,9 @@ public class ScenarioSoundUiTaskTests : HostTest
         Click(voiced);
         Host.Frame();
         Assert.Equal(new[] { "AB0123" }, Clips);
+        Row(0, true).textMeshProLogText.GetComponent<UguiNovelTextEventTrigger>().OnClick.Invoke(new UguiNovelTextHitArea("AB0123.wav"));
+        Host.Frame();
+        Assert.Equal(new[] { "AB0123", "AB0123" }, Clips);
 
         var choice = new GameObject().AddComponent<Button>().gameObject.AddComponent<AdvUguiSelectionTMP>();
         choice.textMeshPro = Tmp();

@@ -173,6 +173,8 @@ public class ScenarioTests : HostTest
         first.SetValue(true);
         Assert.Equal("知らないおじさん", engine.Param.GetParameter("MobName"));
         id.SetValue(11);
+        Assert.Equal("知らないおじさん", engine.Param.GetParameter("MobName"));
+        first.SetValue(false);
         Assert.Equal("Enemy12", engine.Param.GetParameter("MobName"));
     }
 

@@ -21,11 +21,11 @@ public class BGVControll : MonoBehaviour
     IDisposable subscribe;
 
     /// <summary>
-    /// Each call adds more subscriptions and only keeps the newest handles, so Dispose only ends
-    /// the latest pair.
+    /// Each call ends the previous pair of subscriptions first.
     /// </summary>
     public void Subscribe(string current)
     {
+        Dispose();
         Current = current;
 
         subscribe = VoiceVolume.RuntimeValue.Subscribe(a =>

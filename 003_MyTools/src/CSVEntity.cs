@@ -8,10 +8,7 @@ public class CSVEntity : ICSVEntity
 
     public List<string[]> Data { get; private set; }
     public string Name { get; private set; }
-    /// <summary>
-    /// Counts one more than the rows held in Data.
-    /// </summary>
-    public int RowCount { get { return Data.Count + 1; } }
+    public int RowCount { get { return Data.Count; } }
     /// <summary>
     /// Throws when Data is empty.
     /// </summary>

@@ -7,14 +7,17 @@ public class ConditonOverValue : ICondition
     [SerializeField] ScriptableInt _scriptable;
     [SerializeField] int _targetValue = 1;
     int _counter;
+    IDisposable _subscription;
     public IObservable<Unit> BiginCheck(GameObject addTo)
     {
        
-        // Resets both the counter and the value each time a check begins.
+        // Resets both the counter and the value each time a check begins, and ends the previous
+        // check's subscription.
         _counter = 0;
+        _subscription?.Dispose();
         _scriptable.ResetValue();
         var subject = new Subject<Unit>();
-        _scriptable.RuntimeValue
+        _subscription = _scriptable.RuntimeValue
         .Subscribe(x =>{
            CheckValue(subject, x);
         })

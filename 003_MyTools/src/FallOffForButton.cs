@@ -29,6 +29,7 @@ using ReactiveUIIntergration;
         }
         public void OnNormalBack()
         {
+            _tw.Kill(true);
             _tw = DOVirtual.Float(_target.FalloffDistance, _defaultFallOff, _setting.Duration, value => _target.FalloffDistance = value);
             _tw.SetEase(_setting.EaseIn);
         }
@@ -44,6 +45,7 @@ using ReactiveUIIntergration;
         }
         public void OnDisableEvent()
         {
+            _tw.Kill();
             _target.FalloffDistance = _defaultFallOff;
         }
     }

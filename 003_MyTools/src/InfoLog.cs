@@ -14,10 +14,11 @@ public class InfoLog
 
     /// <summary>
     /// As async void, callers cannot await it or catch its exceptions. When no canvas is given, a
-    /// canvas that persists across scenes is created for the notice.
+    /// canvas that persists across scenes is created for the notice and released with it.
     /// </summary>
     private static async void _Log(string str,GameObject _canvas)
     {
+        var ownCanvas = _canvas == null;
         if(_canvas == null)
         {
             _canvas = await Addressables.InstantiateAsync("Canvas");
@@ -44,5 +45,6 @@ public class InfoLog
         await obj.transform.DOLocalMoveY( 150, 0.2f).SetRelative();
 
         Addressables.ReleaseInstance(obj);
+        if (ownCanvas) Addressables.ReleaseInstance(_canvas);
     }
 }

@@ -15,11 +15,11 @@ public class SaveCheckMark : MonoBehaviour
         // Each Saving message restarts the flash: fade to 0.8 over 0.7s, then back to 0 over 0.4s.
         MessageBroker.Default.Receive<Saving>().Subscribe(x =>
         {
-            // Completing the old tween jumps it to its end before the new fade starts;
-            // SetUpdate(true) keeps it running while timeScale is 0.
-            tw.Kill(true);
+            // Stopping the old fade (in or out) lets the new one start from the current alpha;
+            // SetUpdate(true) keeps both fades running while timeScale is 0.
+            tw.Kill();
 
-            tw = canvas.DOFade(0.8f, 0.7f).OnComplete(() => canvas.DOFade(0, 0.4f)).SetUpdate(true);
+            tw = canvas.DOFade(0.8f, 0.7f).OnComplete(() => tw = canvas.DOFade(0, 0.4f).SetUpdate(true)).SetUpdate(true);
         }).AddTo(this);
 
     }

@@ -52,8 +52,8 @@ public class ScriptableInt : CustomScriptable<int>, ISavable, IPersistSO, ISlide
     }
 
     /// <summary>
-    /// An overflowing sum returns int.MaxValue, which the caller's clamp then cuts down to
-    /// _maxValue.
+    /// An overflowing sum returns int.MaxValue (int.MinValue below), which the caller's clamp
+    /// then cuts to _maxValue (_minValue).
     /// </summary>
     int CheckOverflow(int a, int b)
     {
@@ -64,7 +64,7 @@ public class ScriptableInt : CustomScriptable<int>, ISavable, IPersistSO, ISlide
         }
         catch (System.OverflowException) // exception
         {
-            return int.MaxValue;
+            return b < 0 ? int.MinValue : int.MaxValue;
         }
     }
 

@@ -29,6 +29,6 @@ public class ToSystemData : MonoBehaviour
             {
                 Bools_System[index].SetValue(x);
             }
-        });
+        }).AddTo(this);
     }
 }

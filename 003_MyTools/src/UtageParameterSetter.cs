@@ -47,8 +47,10 @@ public class UtageParameterSetter : MonoBehaviour
 
         _ID.RuntimeValue.Subscribe(x =>
         {
-            // Writing the ID also refreshes MobName, overriding the first-play name set above.
+            // Writing the ID also refreshes MobName, except on first play with an ID of 11 or more,
+            // where the fixed name set above stays.
             engine.Param.SetParameterInt(_ID.name, _ID.GetValue());
+            if (_isFirst.GetValue() && _ID.GetValue() >= 11) return;
             engine.Param.SetParameterString("MobName", _enemySO.Enemies[_ID.GetValue()].Name);
         }).AddTo(this);
 

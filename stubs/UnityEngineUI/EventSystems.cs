@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.EventSystems: UIBehaviour, EventSystem, pointer event data, the
-// pointer handler interfaces and ExecuteEvents.Execute, the host's way to deliver a pointer event.
+// Stand-in for Unity's UnityEngine.EventSystems: UIBehaviour, EventSystem, StandaloneInputModule (a marker:
+// the host delivers input itself), pointer event data, the pointer handler interfaces and ExecuteEvents.Execute, the host's way to deliver a pointer event.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +20,8 @@ namespace UnityEngine.EventSystems
         private void OnEnable() { current = this; }
         private void OnDisable() { if (current == this) current = null; }
     }
+
+    public class StandaloneInputModule : UIBehaviour { }
 
     public class BaseEventData
     {

@@ -66,7 +66,7 @@ namespace Utage
 			else if (count >= 2 || isMultiTextInPage)
 			{
 				//　ボイスが複数の場合はテキスト部分のクリックをハンドリング
-                text.gameObject.GetComponentCreateIfMissing<UguiNovelTextEventTrigger>().OnClick.AddListener((x) => OnClickHitArea(x, OnClicked));
+                textMeshProLogText.gameObject.GetComponentCreateIfMissing<UguiNovelTextEventTrigger>().OnClick.AddListener((x) => OnClickHitArea(x, OnClicked));
             }
 			else
 			{

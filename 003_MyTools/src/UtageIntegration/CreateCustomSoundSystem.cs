@@ -24,6 +24,11 @@ namespace UtageIntegration
             customLoadManager.OnFindAsset += FindAsset;
         }
 
+        void OnDestroy()
+        {
+            AssetFileManager.GetCustomLoadManager().OnFindAsset -= FindAsset;
+        }
+
         /// <summary>
         /// Only sound files are replaced; other types keep the default asset.
         /// </summary>

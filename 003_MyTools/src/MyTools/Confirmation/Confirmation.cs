@@ -1,4 +1,5 @@
 using MyTools.Confirmation;
+using UniRx;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 
@@ -21,7 +22,8 @@ namespace MyTools.Confirmation
             // WaitForCompletion blocks the main thread until the prefab has loaded.
             GameObject prefab = Addressables.LoadAssetAsync<GameObject>(resourceAddress).WaitForCompletion();
             curret = Object.Instantiate(prefab);
-            Addressables.Release(prefab);
+            // The prefab stays loaded while the dialog uses its assets.
+            Disposable.Create(() => Addressables.Release(prefab)).AddTo(curret);
             // This returns null if the prefab has no IConfirmationWindow among its children.
             return curret.GetComponentInChildren<IConfirmationWindow>();
         }

@@ -49,7 +49,9 @@ namespace MyTools.Confirmation
             //パネルクリックでも終了するように設定
             if (!backPanel.TryGetComponent(out UIBehaviour mB))
             {
-                mB = backPanel.AddComponent<UIBehaviour>();
+                // A clear image takes the clicks without showing anything.
+                mB = backPanel.AddComponent<UnityEngine.UI.Image>();
+                ((UnityEngine.UI.Image)mB).color = Color.clear;
             }
             // Clicking the back panel closes the dialog without running any button action.
             mB.OnPointerClickAsObservable()
@@ -120,7 +122,8 @@ namespace MyTools.Confirmation
             //自分を削除するスクリプトもここで登録
             if (!newButton.TryGetComponent(out UIBehaviour UI))
             {
-                UI = newButton.AddComponent<UIBehaviour>();
+                UI = newButton.AddComponent<UnityEngine.UI.Image>();
+                ((UnityEngine.UI.Image)UI).color = Color.clear;
             }
             UI.OnPointerClickAsObservable()
             .Subscribe(x =>
@@ -135,7 +138,8 @@ namespace MyTools.Confirmation
                 return;
             })
             .AddTo(newButton);
-            Addressables.Release(prefab);
+            // The prefab stays loaded while the button uses its assets.
+            Disposable.Create(() => Addressables.Release(prefab)).AddTo(newButton);
 
         }
     }

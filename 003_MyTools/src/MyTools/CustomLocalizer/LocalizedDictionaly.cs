@@ -65,16 +65,15 @@ namespace MyTools.CustomLocalizer{
 
         void Awake(){
             SetStrings();
-            // The handler is never removed, and the dictionary is static.
-            LocalizationSettings.SelectedLocaleChanged+= (a)=>{
-                OnLocaleChanged(a);
-            };
+            // The dictionary is static; the handler is removed when this component is destroyed.
+            LocalizationSettings.SelectedLocaleChanged+= OnLocaleChanged;
             
         }
 
+        void OnDestroy() => LocalizationSettings.SelectedLocaleChanged -= OnLocaleChanged;
+
         void OnLocaleChanged(Locale locale){
-            // The dictionary is cleared before refilling. Add throws if a keyword is already
-            // present, and also throws if the list has the same keyword twice.
+            // The dictionary is cleared before refilling.
             LocalizeDictionary.Clear();
             SetStrings();
         }
@@ -82,8 +81,8 @@ namespace MyTools.CustomLocalizer{
         {
             foreach(var localItem in _localizedItemList){
                 // Strings are looked up at once with GetLocalizedString, so the values are for the
-                // locale selected at this moment.
-                LocalizeDictionary.Add(localItem.Keyword,localItem.LocalizedString);
+                // locale selected at this moment. A keyword already present is overwritten.
+                LocalizeDictionary[localItem.Keyword] = localItem.LocalizedString;
             }
         }
         static Dictionary<Keyword,string> LocalizeDictionary = new Dictionary<Keyword, string>();

@@ -12,10 +12,12 @@ namespace MyTools.Option
 
         void OnEnable()
         {
-            // Creates an EventSystem if the scene has none, so the option UI can still take input.
+            // Creates an EventSystem with an input module if the scene has none, so the option UI
+            // can still take input.
             if (FindObjectOfType<EventSystem>() == null) {
                 var obj = new GameObject();
                 obj.AddComponent<EventSystem>();
+                obj.AddComponent<StandaloneInputModule>();
 
             }
             // Pausing with Time.timeScale 0 means the fade must use unscaled time. The last

@@ -6,7 +6,8 @@ using Cysharp.Threading.Tasks;
 namespace NodeCanvas.Tasks.Scriptables
 {
     /// <summary>
-    /// Keeps ValueOut in step with the shared value until the agent is destroyed.
+    /// Keeps ValueOut in step with the shared value until the agent is destroyed or the action
+    /// runs again.
     /// </summary>
     [Category("SO")]
     [Name("SOReact")]
@@ -17,12 +18,15 @@ namespace NodeCanvas.Tasks.Scriptables
 
         protected override string info => _SO.name + "->" + ValueOut.name;
 
+        System.IDisposable _subscription;
+
         protected override void OnExecute()
         {
             var token = agent.gameObject.GetCancellationTokenOnDestroy();
 
-            // Each run adds another subscription, so running it again stacks subscriptions.
-            _SO.value.RuntimeValue.Subscribe(x => ValueOut.value = x).AddTo(token);
+            // A new run replaces the previous run's subscription.
+            _subscription?.Dispose();
+            _subscription = _SO.value.RuntimeValue.Subscribe(x => ValueOut.value = x).AddTo(token);
             EndAction();
         }
     }

@@ -32,10 +32,10 @@ namespace MyTools.Option
                 // Slider values run from 0 to 100, and multiplying by 0.01 gives 0 to 1. A value
                 // of 75 becomes 0.75.
                 AudioListener.volume = x * 0.01f;
-            });
+            }).AddTo(this);
             
             // ミュートさせる
-            volume.IsMute.Subscribe(isMute => AudioListener.pause = isMute);
+            volume.IsMute.Subscribe(isMute => AudioListener.pause = isMute).AddTo(this);
         }
 
         void SubscribeBGMSO(ISliderAdapter ivalue, IVolueme volume)
@@ -43,12 +43,12 @@ namespace MyTools.Option
             // 音量を変化
             ivalue.Adapter.Subscribe(x => {
                 MasterAudio.PlaylistMasterVolume = x * 0.01f;
-            });
+            }).AddTo(this);
             // ミュートさせる
             volume.IsMute.Subscribe(isMute => {
                 if(isMute)MasterAudio.MuteAllPlaylists();
                 else MasterAudio.UnmuteAllPlaylists();
-            });
+            }).AddTo(this);
         }
         void SubscribeOtherSO(ISliderAdapter ivalue, IVolueme volume)
         {
@@ -56,47 +56,12 @@ namespace MyTools.Option
             ivalue.Adapter.Subscribe(x => {
                 // The asset's Name must match a Master Audio bus name.
                 MasterAudio.SetBusVolumeByName(volume.Name,x * 0.01f);
-            });
+            }).AddTo(this);
             // ミュートさせる
             volume.IsMute.Subscribe(isMute => {
                 if(isMute)MasterAudio.MuteBus(volume.Name);
                 else MasterAudio.UnmuteBus(volume.Name,true);
-            });
+            }).AddTo(this);
         }
     }
-
-    public class ShowScriptableOnIntaractiveSlider : MonoBehaviour
-    {
-        [SerializeField] private ScriptableInt _volume;
-        [SerializeField] private Slider _slider;
-
-        // Start is called before the first frame update
-        void Start()
-        {
-            SliderSet(_volume);
-        }
-
-        protected void SliderSet(ISliderAdapter Volume)
-        {
-            // スライダーの設定
-            _slider.wholeNumbers = true;
-            // The range is set before the value so the value is not clamped to the old range.
-            _slider.maxValue = Volume.GetMaxValue();
-            _slider.minValue = Volume.GetMinValue();
-                
-            // スライダーの現在の位置を反映させる
-            _slider.value = Volume.GetValue();
-
-            // 値を変化させるたびに、スクリプタブルオブジェクトの値も変化する
-            Volume.Adapter.Subscribe(x => _slider.value = x).AddTo(this);
-            // The slider uses whole numbers, so rounding only removes float noise.
-            _slider.OnValueChangedAsObservable().Subscribe(sliderValue => Volume.SetValue(Mathf.RoundToInt(sliderValue))).AddTo(this);
-            
-        }
-
-
-    }
-
-
-
 }
