@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.EventSystems: UIBehaviour, EventSystem, StandaloneInputModule (a marker:
-// the host delivers input itself), pointer event data, the pointer handler interfaces and ExecuteEvents.Execute, the host's way to deliver a pointer event.
+// the host delivers input itself), pointer event data, the pointer handler interfaces and
+// ExecuteEvents.Execute, the host's way to deliver a pointer event.
 using System;
 using System.Collections.Generic;
 
